@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty animator state behaviour.
+/// </summary>
+public class IdleScript : StateMachineBehaviour {
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Space loads the main level.
+/// </summary>
+public class StartGame : MonoBehaviour {
+
+    void Update() {
+        if (Input.GetKey(KeyCode.Space)) SceneManager.LoadScene("LevelMain");
+    }
+}
