@@ -1,0 +1,23 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+public class JobTests : World {
+
+	[Fact]
+	public void RunTimerShowsElapsedTimeAndSurvivesSceneLoads() {
+		Load("Level", () => {
+			new GameObject("Timer").AddComponent<Timer>();
+			new GameObject("Time").AddComponent<Text>().gameObject.AddComponent<TimerTextController>();
+		});
+		// 50 frames a second; the float sum of the steps may be a millisecond off.
+		Frames(3051);
+		Assert.Matches(@"^1:01\.02\d$", Object.FindObjectsOfType<Text>()[0].text);
+
+		SceneManager.LoadScene("Level");
+		Frames(51);
+		Assert.Single(Object.FindObjectsOfType<Timer>());
+		Assert.Matches(@"^1:02\.0[34]\d$", Object.FindObjectsOfType<Text>()[0].text);
+	}
+}
