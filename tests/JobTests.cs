@@ -20,4 +20,34 @@ public class JobTests : World {
 		Assert.Single(Object.FindObjectsOfType<Timer>());
 		Assert.Matches(@"^1:02\.0[34]\d$", Object.FindObjectsOfType<Text>()[0].text);
 	}
+
+	[Fact]
+	public void TitleStartsWithSpaceAndQuitsWithEscape() {
+		Play(KeyCode.Space);
+		Assert.Equal("LevelMain", Scene());
+
+		bool quit = false;
+		System.Action onQuit = () => quit = true;
+		Application.quitting += onQuit;
+		Host.Reset();
+		Play(KeyCode.Escape);
+		Application.quitting -= onQuit;
+		Assert.True(quit);
+	}
+
+	[Fact]
+	public void TutorialSpaceOpensTheMapWithTheTimerAtZero() {
+		Play(KeyCode.Space);
+		Frames(30);
+		Assert.True(Timer.GetElapsed() > 0.5f);
+		Frames(1, KeyCode.Space);
+		Assert.Equal("MapScene", Scene());
+		Assert.Equal(0, Timer.GetElapsed());
+	}
+
+	[Fact]
+	public void EscapeInTheLevelGoesBackToTheTitle() {
+		Play(KeyCode.Space, KeyCode.Space, KeyCode.None, KeyCode.Escape);
+		Assert.Equal("TitleScreen", Scene());
+	}
 }

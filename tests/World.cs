@@ -21,6 +21,20 @@ public abstract class World {
 		Host.Frame();
 	}
 
+	/// <summary>Opens the title as the example does, then holds the keys for a frame each.</summary>
+	protected static void Play(params KeyCode[] keys) {
+		Scenes.AddAll();
+		SceneManager.LoadScene("TitleScreen");
+		Host.Frame();
+		foreach (KeyCode key in keys) {
+			Host.Frame(new[] { key });
+		}
+	}
+
+	protected static string Scene() {
+		return SceneManager.GetActiveScene().name;
+	}
+
 	protected static void Frames(int count, params KeyCode[] keys) {
 		for (int i = 0; i < count; i++) {
 			Host.Frame(keys);
