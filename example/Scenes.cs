@@ -52,7 +52,7 @@ public static class Scenes {
 		GameObject level = Make("Level", 0, 0);
 		level.AddComponent<GameStateController>();
 		level.AddComponent<QuickReset>();
-		level.AddComponent<Tombstones>().tombstoneObject = Prefab("Tombstone");
+		Make("Tombstones", 0, 0).AddComponent<Tombstones>().tombstoneObject = Prefab("Tombstone");
 		Music("LevelSong");
 
 		GameObject player = Sprite(Make("Player", 0, 0, "Player"));

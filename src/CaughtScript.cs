@@ -33,7 +33,7 @@ public class CaughtScript : MonoBehaviour {
 		if (_playCaughtSound) {
 			AudioSource source = GetComponent<AudioSource>();
 			source.clip = caughtSound;
-			source.PlayDelayed(2.5f);
+			source.PlayDelayed(caughtSoundDelay);
 			_playCaughtSound = false;
 		}
 	}

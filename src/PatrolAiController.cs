@@ -67,9 +67,8 @@ public class PatrolAiController : MonoBehaviour {
 
         // Angle in between us and teh dest.
         float curAngle = (180f / Mathf.PI) * Mathf.Atan2(step.y, step.x);
-        // Euler z lies in [0, 360) while Atan2 gives (-180, 180], so deltaAngle can be off by 360.
         float myAngle = transform.rotation.eulerAngles.z;
-        float deltaAngle = curAngle - myAngle;
+        float deltaAngle = Mathf.DeltaAngle(myAngle, curAngle);
         float maxSpeed = turnSpeed * Time.deltaTime;
         if (Mathf.Abs(deltaAngle) > maxSpeed)
         {
@@ -83,6 +82,7 @@ public class PatrolAiController : MonoBehaviour {
             }
         }
 
+        transform.rotation = Quaternion.Euler(0.0f, 0.0f, myAngle + deltaAngle);
         transform.position += new Vector3(step.x, step.y, 0.0f);
     }
 

@@ -104,8 +104,6 @@ public class Tombstones : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // Called from both Awake and Start, so markers of the starting scene spawn twice.
-        CreateTombstones();
     }
 
     void LoadTombstones() {

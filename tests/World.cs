@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -33,6 +34,17 @@ public abstract class World {
 
 	protected static string Scene() {
 		return SceneManager.GetActiveScene().name;
+	}
+
+	/// <summary>The active objects of that name.</summary>
+	protected static List<GameObject> Named(string name) {
+		List<GameObject> found = new List<GameObject>();
+		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>()) {
+			if (t.gameObject.name == name) {
+				found.Add(t.gameObject);
+			}
+		}
+		return found;
 	}
 
 	protected static void Frames(int count, params KeyCode[] keys) {

@@ -74,6 +74,16 @@ namespace UnityEngine {
 
 		public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
 
+		/// <summary>Rotates z degrees about z, then x about x, then y about y, as Unity does.</summary>
+		public static Quaternion Euler(float x, float y, float z) {
+			float h = Mathf.Deg2Rad / 2;
+			float cx = Mathf.Cos(x * h), sx = Mathf.Sin(x * h);
+			float cy = Mathf.Cos(y * h), sy = Mathf.Sin(y * h);
+			float cz = Mathf.Cos(z * h), sz = Mathf.Sin(z * h);
+			return new Quaternion(cy * sx * cz + sy * cx * sz, sy * cx * cz - cy * sx * sz,
+				cy * cx * sz - sy * sx * cz, cy * cx * cz + sy * sx * sz);
+		}
+
 		public Vector3 eulerAngles {
 			get {
 				float m12 = 2 * (y * z - w * x), m02 = 2 * (x * z + w * y), m22 = 1 - 2 * (x * x + y * y);
@@ -140,6 +150,17 @@ namespace UnityEngine {
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 		public static float Clamp01(float f) { return f < 0 ? 0 : f > 1 ? 1 : f; }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
+
+		/// <summary>The shortest turn from current to target, in (-180, 180].</summary>
+		public static float DeltaAngle(float current, float target) {
+			float delta = (target - current) % 360;
+			if (delta > 180) {
+				delta -= 360;
+			} else if (delta <= -180) {
+				delta += 360;
+			}
+			return delta;
+		}
 	}
 
 	public static class Random {
