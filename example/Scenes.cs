@@ -140,7 +140,7 @@ public static class Scenes {
 		Music("EndingSong");
 	}
 
-	static GameObject Make(string name, float x, float y, string tag = "Untagged") {
+	public static GameObject Make(string name, float x, float y, string tag = "Untagged") {
 		GameObject go = new GameObject(name);
 		go.tag = tag;
 		go.transform.position = new Vector3(x, y, 0);
@@ -158,7 +158,7 @@ public static class Scenes {
 		return go;
 	}
 
-	static Collider2D Box(GameObject go, float width, float height, bool trigger) {
+	public static Collider2D Box(GameObject go, float width, float height, bool trigger) {
 		Collider2D box = go.AddComponent<Collider2D>();
 		box.size = new Vector2(width, height);
 		box.isTrigger = trigger;

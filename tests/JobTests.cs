@@ -129,4 +129,244 @@ public class JobTests : World {
 		Assert.InRange(guard.transform.position.x, 0.9f, 1.1f);
 		Assert.InRange(guard.transform.position.y, -2.01f, -1.99f);
 	}
+
+	[Fact]
+	public void PlayerWalksWithTheCameraSnapsIntoABushAndStandsStillAtGameOver() {
+		Play(KeyCode.Space, KeyCode.Space, KeyCode.None);
+		Transform player = Named("Player")[0].transform;
+		Animator walk = player.GetComponent<Animator>();
+		Frames(5, KeyCode.LeftArrow);
+		Assert.Equal(-1.5f, player.position.x, 3);
+		Assert.Equal(player.position.x, Named("Main Camera")[0].transform.position.x);
+		Assert.Equal(3, walk.GetInteger("Direction"));
+		Frames(20);
+		Assert.Equal(-1.5f, player.position.x, 3);
+		Assert.True(walk.GetBool("Idle"));
+		Assert.Equal(3, walk.GetInteger("Direction"));
+
+		while (player.GetComponent<SpriteRenderer>().enabled) {
+			Frames(1, KeyCode.RightArrow);
+		}
+		Assert.Equal(new Vector3(3, 0, 0), player.position);
+		Frames(4, KeyCode.RightArrow);
+		Assert.Equal(new Vector3(3, 0, 0), player.position);
+		Frames(2, KeyCode.RightArrow);
+		Assert.True(player.position.x > 3);
+
+		GameStateController.CurrentState = GameStateController.State.Lost;
+		Vector3 at = player.position;
+		Frames(3, KeyCode.RightArrow);
+		Assert.Equal(at, player.position);
+	}
+
+	[Fact]
+	public void WalkerMovesWithTheKeysAndFlipsWhenItTurns() {
+		Play(KeyCode.Space);
+		Transform walker = Named("Walker")[0].transform;
+		Frames(10, KeyCode.A);
+		Assert.Equal(-0.8f, walker.position.x, 3);
+		Assert.Equal(-1, walker.localScale.x);
+		Frames(5, KeyCode.UpArrow);
+		Frames(10, KeyCode.D);
+		Assert.Equal(new Vector3(0, 0.4f, 0), walker.position);
+		Assert.Equal(1, walker.localScale.x);
+	}
+
+	[Fact]
+	public void BushHidesThePlayerFromThirstAndRustlesAndDecorDrawsAboveThePlayer() {
+		Play(KeyCode.Space, KeyCode.Space, KeyCode.None);
+		GameObject player = Named("Player")[0];
+		Animator bush = Named("Bush")[0].GetComponent<Animator>();
+		Frames(8, KeyCode.RightArrow);
+		Assert.False(player.GetComponent<SpriteRenderer>().enabled);
+		Assert.True(bush.GetBool("hidden"));
+		Assert.Contains("sound: rustle", heard.ToString());
+		float water = player.GetComponent<HydrationController>().hydration;
+		Frames(20);
+		Assert.Equal(water, player.GetComponent<HydrationController>().hydration);
+
+		Renderer decor = Named("Rock")[0].GetComponent<Renderer>();
+		while (decor.sortingOrder == 0) {
+			Frames(1, KeyCode.LeftArrow);
+		}
+		Assert.True(player.GetComponent<SpriteRenderer>().enabled);
+		Assert.False(bush.GetBool("hidden"));
+		Assert.Equal(1, decor.sortingOrder);
+		Frames(8, KeyCode.LeftArrow);
+		Assert.Equal(0, decor.sortingOrder);
+	}
+
+	/// <summary>The player of the level, with what the guard and enemy tests need.</summary>
+	static GameObject Player(float x) {
+		GameObject player = Scenes.Make("Player", x, 0, "Player");
+		Scenes.Box(player, 1, 1, false);
+		player.AddComponent<Rigidbody2D>();
+		player.AddComponent<SpriteRenderer>();
+		player.AddComponent<StealthController>();
+		new GameObject("Level").AddComponent<GameStateController>();
+		return player;
+	}
+
+	[Fact]
+	public void GuardSeesAVisiblePlayerOnceButNotAHiddenOne() {
+		GameObject guard = null, player = null;
+		Load("Level", () => {
+			player = Player(2);
+			Scenes.Box(Scenes.Make("Bush", 3, 0, "Bush"), 1.5f, 1.5f, true);
+			guard = Scenes.Make("Guard", 20, 0);
+			GuardController sight = guard.AddComponent<GuardController>();
+			sight.visionCone = new GameObject("Cone").AddComponent<MeshFilter>();
+			sight.exclamation = GameObject.Prefab("Exclamation");
+		});
+		int caught = 0;
+		GuardController.OnCaughtListener listener = g => caught++;
+		GuardController.OnCaughtEvent += listener;
+		Frames(1);
+		guard.transform.position = Vector3.zero;
+		Frames(5);
+		Assert.Equal(0, caught);
+		Assert.Equal(31, guard.GetComponent<GuardController>().visionCone.mesh.vertexCount);
+
+		player.transform.position = new Vector3(1, 0, 0);
+		Frames(5);
+		GuardController.OnCaughtEvent -= listener;
+		Assert.Equal(1, caught);
+		Assert.Single(Named("Exclamation(Clone)"));
+		Assert.Equal(GameStateController.State.Lost, GameStateController.CurrentState);
+	}
+
+	[Fact]
+	public void EnemyOnScreenChasesAndCatchesThePlayerUnlessHiding() {
+		GameObject player = null;
+		Load("Level", () => {
+			player = Player(0);
+			Scenes.Box(Scenes.Make("Bush", 0, 0, "Bush"), 1.5f, 1.5f, true);
+			Scenes.Make("Main Camera", 0, 0, "MainCamera").AddComponent<Camera>();
+			foreach (GameObject enemy in new[] { Scenes.Make("Near", 4, 0), Scenes.Make("Far", 20, 0) }) {
+				enemy.AddComponent<SpriteRenderer>();
+				Scenes.Box(enemy, 1, 1, true);
+				enemy.AddComponent<EnemyMove>().moveSpeed = 5;
+				enemy.AddComponent<EnemyController>();
+			}
+		});
+		Frames(50);
+		Assert.True(Named("Near")[0].transform.position.magnitude < 0.1f);
+		Assert.Equal(new Vector3(20, 0, 0), Named("Far")[0].transform.position);
+		Assert.Equal(GameStateController.State.Playing, GameStateController.CurrentState);
+
+		player.transform.position = new Vector3(-3, 0, 0);
+		Frames(50);
+		Assert.Equal(GameStateController.State.Lost, GameStateController.CurrentState);
+	}
+
+	[Fact]
+	public void ThirstDrainsAJugRefillsAndDryingOutLosesTheGame() {
+		Play(KeyCode.Space, KeyCode.Space, KeyCode.None);
+		GameObject player = Named("Player")[0];
+		HydrationController thirst = player.GetComponent<HydrationController>();
+		AudioSource source = player.GetComponent<AudioSource>();
+		Scrollbar bar = Named("WaterBar")[0].GetComponent<Scrollbar>();
+		Frames(1900);
+		Assert.InRange(thirst.hydration, 23.5f, 24.5f);
+		Assert.InRange(bar.size, 0.235f, 0.245f);
+		Assert.True(source.isPlaying && source.loop);
+		Assert.Equal("thirst", source.clip.name);
+
+		Frames(10, KeyCode.DownArrow);
+		Assert.Empty(Named("Water"));
+		Assert.InRange(thirst.hydration, 73, 74);
+		Assert.False(source.isPlaying);
+		Assert.Contains("sound: drink", heard.ToString());
+		Assert.True(bar.size < 0.5f);
+		Frames(30);
+		Assert.InRange(bar.size, thirst.hydration / 100 - 0.001f, thirst.hydration / 100 + 0.001f);
+
+		Frames(1900);
+		Assert.Equal(GameStateController.State.Lost, GameStateController.CurrentState);
+		Assert.Single(Named("ThirstDeath(Clone)"));
+		Assert.False(player.GetComponent<SpriteRenderer>().enabled);
+	}
+
+	[Fact]
+	public void GameOverPanelShowsAfterItsDelayAndSpaceReloadsTheLevelWithTheMusicUp() {
+		Play(KeyCode.Space, KeyCode.Space);
+		WalkIntoTheGuard();
+		Frames(95);
+		Assert.Empty(Named("GameOverPanel"));
+		Frames(10);
+		Assert.Single(Named("GameOverPanel"));
+		Frames(2, KeyCode.Space);
+		Assert.Equal(Vector3.zero, Named("Player")[0].transform.position);
+		Assert.Equal(GameStateController.State.Playing, GameStateController.CurrentState);
+		Assert.Equal(1, MusicPlayer.instance.GetComponent<AudioSource>().volume);
+	}
+
+	[Fact]
+	public void FastTimeIsNamedAndSavedWhileASlowOneGoesStraightToTheEnding() {
+		Play(KeyCode.Space, KeyCode.Space);
+		// Past the guard's back to the goal.
+		Frames(65);
+		Frames(35, KeyCode.UpArrow);
+		string time = Assert.Single(Named("NameDialog")).GetComponent<Text>().text;
+		float elapsed = Timer.GetElapsed();
+		Frames(1, KeyCode.Return);
+		Assert.Single(Named("NameDialog"));
+		Assert.Equal(elapsed, Timer.GetElapsed());
+		Host.Frame(null, "Ann");
+		Frames(2, KeyCode.Return);
+		Assert.Equal("EndingScene", Scene());
+		Assert.Equal("Best: " + time + " Ann", Named("BestTime")[0].GetComponent<Text>().text);
+
+		for (int i = 0; i < 20; i++) {
+			HighScoreTable.AddHighScore("Bo", 0.5f);
+		}
+		Frames(3, KeyCode.Space);
+		Frames(65);
+		Frames(35, KeyCode.UpArrow);
+		Assert.Equal("EndingScene", Scene());
+		Assert.Equal("Best: 0:00.500 Bo", Named("BestTime")[0].GetComponent<Text>().text);
+	}
+
+	[Fact]
+	public void LevelExitsLoadTheMapOnOneSideAndTheEndingOnTheOther() {
+		Play(KeyCode.Space);
+		Frames(40, KeyCode.RightArrow);
+		Assert.Equal("MapScene", Scene());
+		Host.Reset();
+		Play(KeyCode.Space);
+		Frames(40, KeyCode.LeftArrow);
+		Assert.Equal("EndingScene", Scene());
+	}
+
+	[Fact]
+	public void EndingFadesInAndSpaceGoesBackToTheTitle() {
+		Play(KeyCode.Space);
+		Frames(40, KeyCode.LeftArrow);
+		Frames(50);
+		Assert.InRange(Named("DeathToll")[0].GetComponent<CanvasRenderer>().GetAlpha(), 0.45f, 0.55f);
+		Frames(1, KeyCode.Space);
+		Assert.Equal("TitleScreen", Scene());
+	}
+
+	[Fact]
+	public void OneMusicPlayerTakesEachScenesSongFadesAndKeepsASetVolume() {
+		Play(KeyCode.None);
+		AudioSource music = MusicPlayer.instance.GetComponent<AudioSource>();
+		Assert.Equal("TitleSong", music.clip.name);
+		Play(KeyCode.Space, KeyCode.Space, KeyCode.None, KeyCode.None);
+		Assert.Equal("LevelSong", music.clip.name);
+		Assert.Single(Named("Music"));
+
+		MusicPlayer.FadeOutSong();
+		Frames(25);
+		Assert.Equal(0.5f, music.volume, 2);
+		MusicPlayer.FadeInSong();
+		Frames(25);
+		Assert.Equal(0.5f, music.volume, 2);
+		MusicPlayer.SetSongVolume(0.3f);
+		Frames(10);
+		Assert.Equal(0.3f, music.volume);
+		MusicPlayer.StopSong();
+		Assert.False(music.isPlaying);
+	}
 }

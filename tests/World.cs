@@ -10,7 +10,11 @@ using Xunit;
 /// <summary>Each test starts from an empty world with its own save folder.</summary>
 public abstract class World {
 
+	/// <summary>What the game printed, the stand-in's sound lines among it.</summary>
+	protected readonly StringWriter heard = new StringWriter();
+
 	protected World() {
+		Console.SetOut(heard);
 		Host.Reset();
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "tests-" + Guid.NewGuid());
 	}
