@@ -25,7 +25,7 @@ namespace UnityEngine {
 	}
 
 	public enum KeyCode {
-		None, Space, Return, Escape, Backspace, UpArrow, DownArrow, RightArrow, LeftArrow,
+		None, Space, Return, Escape, UpArrow, DownArrow, RightArrow, LeftArrow,
 		A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
 	}
 
