@@ -45,6 +45,7 @@ namespace UnityEngine {
 			activeScene = new Scene();
 			Physics2D.contacts.Clear();
 			AudioSource.delayed.Clear();
+			// No key held now, nor in the last frame.
 			Input.Hold(new KeyCode[0]);
 			Input.Hold(new KeyCode[0]);
 			Time.Reset();
@@ -88,7 +89,8 @@ namespace UnityEngine {
 			}
 		}
 
-		internal static List<GameObject> Live() { return objects.FindAll(go => !go.destroyed); }
+		/// <summary>A copy of the scene's objects, which a frame's calls may add to.</summary>
+		internal static List<GameObject> Live() { return new List<GameObject>(objects); }
 
 		static List<MonoBehaviour> Behaviours() {
 			List<MonoBehaviour> found = new List<MonoBehaviour>();

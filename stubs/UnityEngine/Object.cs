@@ -9,7 +9,7 @@ namespace UnityEngine {
 
 		/// <summary>Copies the template and its components' fields into the running scene.</summary>
 		public static T Instantiate<T>(T original) where T : Object {
-			GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
+			GameObject source = (GameObject)(Object)original;
 			GameObject copy = new GameObject(source.name + "(Clone)");
 			copy.tag = source.tag;
 			copy.activeSelf = source.activeSelf;
@@ -19,19 +19,19 @@ namespace UnityEngine {
 				clone.gameObject = copy;
 				copy.components.Add(clone);
 			}
-			return original is GameObject ? (T)(Object)copy : (T)(Object)copy.GetComponent(original.GetType());
+			return (T)(Object)copy;
 		}
 
 		/// <summary>The object goes at the end of the frame; its behaviours get OnDestroy.</summary>
 		public static void Destroy(Object obj) {
-			GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
-			if (go != null && !Host.doomed.Contains(go)) {
+			GameObject go = (GameObject)obj;
+			if (!Host.doomed.Contains(go)) {
 				Host.doomed.Add(go);
 			}
 		}
 
 		public static void DontDestroyOnLoad(Object obj) {
-			(obj as GameObject ?? ((Component)obj).gameObject).keptOnLoad = true;
+			((GameObject)obj).keptOnLoad = true;
 		}
 
 		public static T[] FindObjectsOfType<T>() where T : Component {
@@ -89,11 +89,7 @@ namespace UnityEngine {
 			return c;
 		}
 
-		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
-
-		internal Component GetComponent(System.Type type) {
-			return components.Find(c => type.IsInstanceOfType(c));
-		}
+		public T GetComponent<T>() where T : Component { return (T)components.Find(c => c is T); }
 
 		internal List<T> GetComponents<T>() where T : Component {
 			return components.FindAll(c => c is T).ConvertAll(c => (T)c);
