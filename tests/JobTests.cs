@@ -196,17 +196,6 @@ public class JobTests : World {
 		Assert.Equal(0, decor.sortingOrder);
 	}
 
-	/// <summary>The player of the level, with what the guard and enemy tests need.</summary>
-	static GameObject Player(float x) {
-		GameObject player = Scenes.Make("Player", x, 0, "Player");
-		Scenes.Box(player, 1, 1, false);
-		player.AddComponent<Rigidbody2D>();
-		player.AddComponent<SpriteRenderer>();
-		player.AddComponent<StealthController>();
-		new GameObject("Level").AddComponent<GameStateController>();
-		return player;
-	}
-
 	[Fact]
 	public void GuardSeesAVisiblePlayerOnceButNotAHiddenOne() {
 		GameObject guard = null, player = null;

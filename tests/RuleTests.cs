@@ -103,14 +103,9 @@ public class RuleTests : World {
 	public void HydrationStartsFullDrainsByDistanceButNotInABushAndStaysInBounds() {
 		HydrationController thirst = null;
 		Load("Level", () => {
-			new GameObject("Level").AddComponent<GameStateController>();
 			Scenes.Box(Scenes.Make("Bush", 10, 0, "Bush"), 1.5f, 1.5f, true);
-			GameObject player = Scenes.Make("Player", 0, 0, "Player");
-			Scenes.Box(player, 1, 1, false);
-			player.AddComponent<Rigidbody2D>();
-			player.AddComponent<SpriteRenderer>();
+			GameObject player = Player(0);
 			player.AddComponent<AudioSource>();
-			player.AddComponent<StealthController>();
 			thirst = player.AddComponent<HydrationController>();
 			thirst.hydrationMode = HydrationController.Mode.Distance;
 			thirst.consumpPerUnit = 5;

@@ -51,6 +51,17 @@ public abstract class World {
 		return found;
 	}
 
+	/// <summary>A player that can hide in a bush, in a level with a run state.</summary>
+	protected static GameObject Player(float x) {
+		GameObject player = Scenes.Make("Player", x, 0, "Player");
+		Scenes.Box(player, 1, 1, false);
+		player.AddComponent<Rigidbody2D>();
+		player.AddComponent<SpriteRenderer>();
+		player.AddComponent<StealthController>();
+		new GameObject("Level").AddComponent<GameStateController>();
+		return player;
+	}
+
 	protected static void Frames(int count, params KeyCode[] keys) {
 		for (int i = 0; i < count; i++) {
 			Host.Frame(keys);
