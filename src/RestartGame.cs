@@ -14,7 +14,7 @@ public class RestartGame : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
     {
-        if (Input.GetKey(KeyCode.Space))
+        if (Input.GetKeyDown(KeyCode.Space))
         {
             SceneManager.LoadScene("TitleScreen", LoadSceneMode.Single);
         }

@@ -7,6 +7,6 @@ using UnityEngine.SceneManagement;
 public class StartGame : MonoBehaviour {
 
     void Update() {
-        if (Input.GetKey(KeyCode.Space)) SceneManager.LoadScene("LevelMain");
+        if (Input.GetKeyDown(KeyCode.Space)) SceneManager.LoadScene("LevelMain");
     }
 }

@@ -13,6 +13,7 @@ public class StealthController : MonoBehaviour {
     public static event HidingMonitor OnHidingStateChangedEvent;
 
     SpriteRenderer _sprite;
+    int _bushes;
 
 	// Use this for initialization
 	void Start () {
@@ -32,10 +33,9 @@ public class StealthController : MonoBehaviour {
         {
             // Hide.
             _sprite.enabled = false;
+            _bushes++;
 
             if ( OnHidingStateChangedEvent != null ) {
-                // Overlapping bushes each send their own enter and exit, so leaving one can report
-                // not hidden while still inside another.
                 OnHidingStateChangedEvent( gameObject, true );
             }
         }
@@ -49,8 +49,8 @@ public class StealthController : MonoBehaviour {
             return;
         }
 
-        // Make sure our object is a bush.
-        if (other.CompareTag("Bush"))
+        // Make sure our object is a bush, and the last one we are in.
+        if (other.CompareTag("Bush") && --_bushes == 0)
         {
             // Show.
             _sprite.enabled = true;

@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 public class TutorialStart : MonoBehaviour {
     void Update()
     {
-        if (Input.GetKey(KeyCode.Space))
+        if (Input.GetKeyDown(KeyCode.Space))
         {
             Timer.Reset();
             SceneManager.LoadScene("MapScene");

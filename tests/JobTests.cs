@@ -309,7 +309,7 @@ public class JobTests : World {
 		for (int i = 0; i < 20; i++) {
 			HighScoreTable.AddHighScore("Bo", 0.5f);
 		}
-		Frames(3, KeyCode.Space);
+		Press(KeyCode.Space, KeyCode.Space, KeyCode.Space);
 		Frames(65);
 		Frames(35, KeyCode.UpArrow);
 		Assert.Equal("EndingScene", Scene());
@@ -329,11 +329,13 @@ public class JobTests : World {
 
 	[Fact]
 	public void EndingFadesInAndSpaceGoesBackToTheTitle() {
-		Play(KeyCode.Space);
-		Frames(40, KeyCode.LeftArrow);
+		Play();
+		// Space held on from the title skips neither the tutorial nor the ending.
+		Frames(41, KeyCode.LeftArrow, KeyCode.Space);
+		Assert.Equal("EndingScene", Scene());
 		Frames(50);
 		Assert.InRange(Named("DeathToll")[0].GetComponent<CanvasRenderer>().GetAlpha(), 0.45f, 0.55f);
-		Frames(1, KeyCode.Space);
+		Frames(3, KeyCode.Space);
 		Assert.Equal("TitleScreen", Scene());
 	}
 

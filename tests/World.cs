@@ -26,13 +26,19 @@ public abstract class World {
 		Host.Frame();
 	}
 
-	/// <summary>Opens the title as the example does, then holds the keys for a frame each.</summary>
+	/// <summary>Opens the title as the example does, then presses the keys in turn.</summary>
 	protected static void Play(params KeyCode[] keys) {
 		Scenes.AddAll();
 		SceneManager.LoadScene("TitleScreen");
 		Host.Frame();
+		Press(keys);
+	}
+
+	/// <summary>Holds each key for a frame, then lets it go for a frame.</summary>
+	protected static void Press(params KeyCode[] keys) {
 		foreach (KeyCode key in keys) {
 			Host.Frame(new[] { key });
+			Host.Frame();
 		}
 	}
 
