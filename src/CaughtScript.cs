@@ -53,7 +53,7 @@ public class CaughtScript : MonoBehaviour {
 		int direction = GetComponent<Animator>().GetInteger("Direction");
 		
 		// Create a death animation
-		GameObject deathObject = GameObject.Instantiate(caughtDeathObject) as GameObject;
+		GameObject deathObject = GameObject.Instantiate(caughtDeathObject);
 		// The death object takes the player's spot and facing so the animation lines up.
 		deathObject.transform.position = gameObject.transform.position;
 		

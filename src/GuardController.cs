@@ -65,7 +65,7 @@ public class GuardController : MonoBehaviour {
                 }
                 
                 // Display a gameover exclamation on the player
-                GameObject e = Instantiate(exclamation) as GameObject;
+                GameObject e = Instantiate(exclamation);
                 e.transform.position = transform.position + new Vector3(0, 2.5f, 0);
                 
                 // Later rays this step still pass the check, so several exclamations can appear.

@@ -224,7 +224,7 @@ public class Tombstones : MonoBehaviour
 
     void CreateTombstone(Tombstone tombstone)
     {
-        GameObject spawn = (GameObject)Instantiate(tombstoneObject);
+        GameObject spawn = Instantiate(tombstoneObject);
         spawn.transform.position = new Vector3( tombstone.x, tombstone.y, 0 );
     }
 }
