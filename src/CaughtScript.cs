@@ -9,23 +9,23 @@ public class CaughtScript : MonoBehaviour {
 	public AudioClip caughtSound;
 	public float caughtSoundDelay = 2.0f;
 	
-	private Animator _deathRenderer;
+	private Animator _deathAnimator;
 	/// <summary>
 	/// Delegates are stored so the same instances can be unsubscribed in OnDestroy.
 	/// </summary>
-	private GuardController.OnCaughtListener _onCaughtListener;
+	private GuardController.OnCaughtListener _onGuardCaughtListener;
 
-    private EnemyController.OnCaughtListener _onCaughtListener2;
+    private EnemyController.OnCaughtListener _onEnemyCaughtListener;
 
 	private bool _wasCaught = false;
 	private bool _playCaughtSound = false;
 	
 	void Start () {
-		_onCaughtListener = OnCaught;
-		GuardController.OnCaughtEvent += _onCaughtListener;
+		_onGuardCaughtListener = OnCaught;
+		GuardController.OnCaughtEvent += _onGuardCaughtListener;
 
-        _onCaughtListener2 = OnCaught;
-        EnemyController.OnCaughtEvent += _onCaughtListener2;
+        _onEnemyCaughtListener = OnCaught;
+        EnemyController.OnCaughtEvent += _onEnemyCaughtListener;
     }
 	
 	void Update () {
@@ -39,8 +39,8 @@ public class CaughtScript : MonoBehaviour {
 	}
 	
 	void OnDestroy() {
-		GuardController.OnCaughtEvent -= _onCaughtListener;
-        EnemyController.OnCaughtEvent -= _onCaughtListener2;
+		GuardController.OnCaughtEvent -= _onGuardCaughtListener;
+        EnemyController.OnCaughtEvent -= _onEnemyCaughtListener;
 	}
 	
 	void OnCaught(GameObject guard) {
@@ -58,8 +58,8 @@ public class CaughtScript : MonoBehaviour {
 		deathObject.transform.position = gameObject.transform.position;
 		
 		// Hook up the animation to respond to the collision
-		_deathRenderer = deathObject.GetComponent<Animator>();
-		_deathRenderer.SetInteger("Direction", direction);
+		_deathAnimator = deathObject.GetComponent<Animator>();
+		_deathAnimator.SetInteger("Direction", direction);
 		
 		// Turn off the original rendering of the player
 		GetComponent<Renderer>().enabled = false;

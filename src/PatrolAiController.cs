@@ -65,20 +65,20 @@ public class PatrolAiController : MonoBehaviour {
             step = dest - curPos;
         }
 
-        // Angle in between us and teh dest.
-        float curAngle = (180f / Mathf.PI) * Mathf.Atan2(step.y, step.x);
+        // Angle in between us and the dest.
+        float destAngle = (180f / Mathf.PI) * Mathf.Atan2(step.y, step.x);
         float myAngle = transform.rotation.eulerAngles.z;
-        float deltaAngle = Mathf.DeltaAngle(myAngle, curAngle);
-        float maxSpeed = turnSpeed * Time.deltaTime;
-        if (Mathf.Abs(deltaAngle) > maxSpeed)
+        float deltaAngle = Mathf.DeltaAngle(myAngle, destAngle);
+        float maxTurn = turnSpeed * Time.deltaTime;
+        if (Mathf.Abs(deltaAngle) > maxTurn)
         {
             if (deltaAngle < 0)
             {
-                deltaAngle = -maxSpeed;
+                deltaAngle = -maxTurn;
             }
             else
             {
-                deltaAngle = maxSpeed;
+                deltaAngle = maxTurn;
             }
         }
 

@@ -34,7 +34,7 @@ public class Tombstones : MonoBehaviour
 
     private Dictionary<string, List<Tombstone>> _locations;
 
-    private int _created;
+    private int _deathToll;
 
     public static void AddTombstone(Vector2 position)
     {
@@ -47,7 +47,7 @@ public class Tombstones : MonoBehaviour
     public static int GetDeathToll()
     {
         if ( gInstance != null ) {
-            return gInstance._created;
+            return gInstance._deathToll;
         }
 
         return 0;
@@ -148,12 +148,12 @@ public class Tombstones : MonoBehaviour
         }
 
         // The death toll is the total number of markers across all scenes.
-        _created = 0;
+        _deathToll = 0;
         foreach ( string key in _locations.Keys ) {
 
             List<Tombstone> tombs = _locations[key];
             if ( tombs != null ) {
-                _created += tombs.Count;
+                _deathToll += tombs.Count;
             }
         }
     }
@@ -199,7 +199,7 @@ public class Tombstones : MonoBehaviour
             spawns.Add( new Tombstone( position.x, position.y ) );
         }
 
-        _created++;
+        _deathToll++;
 
         // Rewrites the whole file after each death.
         SaveTombstones();
@@ -217,7 +217,7 @@ public class Tombstones : MonoBehaviour
         }
 
         // Clear only removes the current scene's markers and subtracts just those from the toll.
-        _created -= count;
+        _deathToll -= count;
 
         SaveTombstones();
     }

@@ -11,7 +11,7 @@ public class WaterBarController : MonoBehaviour {
     public float initWaterLevel = 100.0f;
 
     private float _remainingWater;
-    private HydrationController.HydrationLevelMonitor mHydrationLevelMonitorDelgate;
+    private HydrationController.HydrationLevelMonitor mHydrationLevelMonitorDelegate;
 
     public float remainingWater {
 
@@ -35,9 +35,9 @@ public class WaterBarController : MonoBehaviour {
 
     void Start () {
 
-        mHydrationLevelMonitorDelgate = new HydrationController.HydrationLevelMonitor( OnHydrationChanged );
+        mHydrationLevelMonitorDelegate = new HydrationController.HydrationLevelMonitor( OnHydrationChanged );
 
-        HydrationController.OnHydrationLevelChanged += mHydrationLevelMonitorDelgate;
+        HydrationController.OnHydrationLevelChanged += mHydrationLevelMonitorDelegate;
 
         remainingWater = initWaterLevel;
         waterBar.size = _remainingWater;
@@ -64,7 +64,7 @@ public class WaterBarController : MonoBehaviour {
     }
 
     void OnDestroy() {
-        HydrationController.OnHydrationLevelChanged -= mHydrationLevelMonitorDelgate;
+        HydrationController.OnHydrationLevelChanged -= mHydrationLevelMonitorDelegate;
     }
 
     //
