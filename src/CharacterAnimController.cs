@@ -33,7 +33,7 @@ public class CharacterAnimController : MonoBehaviour {
 	void LateUpdate() {
 		UpdateVelocity();
 		
-		float angle = Mathf.Atan2(_velocity.y, _velocity.x) * 180 / Mathf.PI;
+		float angle = Mathf.Atan2(_velocity.y, _velocity.x) * Mathf.Rad2Deg;
 	
 		SetAnimation(_velocity.magnitude, angle);
 	}

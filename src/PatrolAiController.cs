@@ -66,7 +66,7 @@ public class PatrolAiController : MonoBehaviour {
         }
 
         // Angle in between us and the dest.
-        float destAngle = (180f / Mathf.PI) * Mathf.Atan2(step.y, step.x);
+        float destAngle = Mathf.Rad2Deg * Mathf.Atan2(step.y, step.x);
         float myAngle = transform.rotation.eulerAngles.z;
         float deltaAngle = Mathf.DeltaAngle(myAngle, destAngle);
         float maxTurn = turnSpeed * Time.deltaTime;
