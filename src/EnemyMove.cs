@@ -18,8 +18,7 @@ public class EnemyMove : MonoBehaviour {
     void Update() {
 
         // The player is looked up by tag every frame; this throws if none exists.
-        GameObject go = GameObject.FindGameObjectWithTag("Player");
-        target = go.transform;
+        target = GameObject.FindGameObjectWithTag("Player").transform;
 
         Vector3 dir = target.position - myTransform.position;
         dir.z = 0.0f;

@@ -24,7 +24,6 @@ public class TimerTextController : MonoBehaviour {
 
         int millis = Mathf.FloorToInt(elapsed * 1000);
 
-        string text = string.Format("{0}:{1:00}.{2:000}", mins, secs, millis);
-        _view.text = text;
+        _view.text = string.Format("{0}:{1:00}.{2:000}", mins, secs, millis);
     }
 }
